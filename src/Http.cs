@@ -9,7 +9,7 @@ namespace HttpRequest
 
     public static class Http
     {
-        private static IHttpRequest IHttpRequestEvent;
+        private static IHttpRequest handler;
 
         /// <summary>
         /// 实现Http接口
@@ -18,7 +18,7 @@ namespace HttpRequest
         {
             // A later registration replaces the current handler for all subsequent calls. Passing
             // null makes the next call fall back to a new default handler.
-            IHttpRequestEvent = httpRegister;
+            handler = httpRegister;
         }
 
 
@@ -50,11 +50,11 @@ namespace HttpRequest
         {
             get
             {
-                if (IHttpRequestEvent != null)
-                    return IHttpRequestEvent;
+                if (handler != null)
+                    return handler;
 
-                IHttpRequestEvent = new HttpClass();
-                return IHttpRequestEvent;
+                handler = new HttpClass();
+                return handler;
             }
         }
     }
